@@ -8,17 +8,20 @@ using IniParser.Model;
 namespace BLSoft
 {
     /// <summary>
-    /// Reads and writes single keys of one INI file. Every call reads the file afresh, and every
-    /// write saves it at once, creating it when it is missing and keeping the other keys.
+    /// Reads and writes single keys of one INI file. The file is read once, when the IniFile is
+    /// built, and every write saves it at once, creating it when it is missing and keeping the
+    /// other keys.
     /// </summary>
     public class IniFile
     {
         private readonly string path;
         private readonly FileIniDataParser parser = new FileIniDataParser();
+        private readonly IniData data;
 
         public IniFile(string path)
         {
             this.path = path;
+            data = File.Exists(path) ? parser.ReadFile(path) : new IniData();
         }
 
         /// <summary>
@@ -26,7 +29,7 @@ namespace BLSoft
         /// </summary>
         public string ReadValue(string section, string key, string defaultValue)
         {
-            return Load()[section]?[key] ?? defaultValue;
+            return data[section]?[key] ?? defaultValue;
         }
 
         /// <summary>
@@ -49,7 +52,6 @@ namespace BLSoft
 
         public void WriteValue(string section, string key, string value)
         {
-            IniData data = Load();
             data.Sections.AddSection(section);
             data[section][key] = value;
             parser.WriteFile(path, data);
@@ -66,11 +68,6 @@ namespace BLSoft
         public void WriteValue(string section, string key, bool value)
         {
             WriteValue(section, key, value.ToString());
-        }
-
-        private IniData Load()
-        {
-            return File.Exists(path) ? parser.ReadFile(path) : new IniData();
         }
     }
 }
