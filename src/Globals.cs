@@ -156,7 +156,7 @@ namespace SocketServer
         /// folder exists, and Parent drops the version segment, so every version shares one
         /// settings file.
         /// </summary>
-        public static string dataDir = System.IO.Directory.CreateDirectory(Application.CommonAppDataPath).Parent.FullName;
+        public static string dataDir = Directory.CreateDirectory(Application.CommonAppDataPath).Parent.FullName;
         /// <summary>
         /// Static fields initialise in textual order, so this must stay below dataDir. If it moved
         /// above, dataDir would still be null and the path would be just "\settings.ini".
@@ -228,7 +228,7 @@ namespace SocketServer
             }
             catch (Exception e)
             {
-                BLSoft.ErrorLog.Log(ErrorLogType.General, e.Message);
+                ErrorLog.Log(ErrorLogType.General, e.Message);
             }
         }
         /// <summary>
@@ -273,7 +273,7 @@ namespace SocketServer
             }
             catch(Exception e)
             {
-                BLSoft.ErrorLog.Log(ErrorLogType.General, e.Message);
+                ErrorLog.Log(ErrorLogType.General, e.Message);
             }
         }
     }
